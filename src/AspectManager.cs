@@ -27,11 +27,9 @@ public class AspectManager : MonoBehaviour {
 	}
 
 	void Awake () {
-		// The first instance registers itself and returns, so CanvasUIInstance is set only by a
-		// later instance.
+		// The first instance registers itself; every instance sets CanvasUIInstance.
 		if (_instance == null) {
 			_instance = this;
-			return;
 		}
 
 		CanvasUIInstance = CanvasUI;

@@ -65,6 +65,7 @@ public class MoreApps : MonoBehaviour
         {
             PlayerPrefs.SetInt("MoreAppKidsClicked", 1);
         }
+        CheckIFGameAlreadyInstalled();
     }
     void Update()
     {
@@ -306,7 +307,7 @@ public class MoreApps : MonoBehaviour
     /// </summary>
     void CheckIFGameAlreadyInstalled()
     {
-        if (MoreAppsAdsController.Instance.CheckForAppInstalled("com.lannolin.bubble.pop.bubble.shooter.puzzle.game.match3"))
+        if (Stack123.instance.isPackageInstalled("com.lannolin.bubble.pop.bubble.shooter.puzzle.game.match3"))
         {
             ParentsAppBtnText[0].text = "Play Now";
         }
@@ -315,7 +316,7 @@ public class MoreApps : MonoBehaviour
             ParentsAppBtnText[0].text = "Install Now";
         }
 
-        if (MoreAppsAdsController.Instance.CheckForAppInstalled("com.lannolin.tap.blast.match3.puzzle"))
+        if (Stack123.instance.isPackageInstalled("com.lannolin.tap.blast.match3.puzzle"))
         {
             ParentsAppBtnText[1].text = "Play Now";
         }
@@ -323,7 +324,7 @@ public class MoreApps : MonoBehaviour
         {
             ParentsAppBtnText[1].text = "Install Now";
         }
-        if (MoreAppsAdsController.Instance.CheckForAppInstalled("com.lannolin.gummy.paradise.drag.match"))
+        if (Stack123.instance.isPackageInstalled("com.lannolin.gummy.paradise.drag.match"))
         {
             ParentsAppBtnText[2].text = "Play Now";
         }

@@ -41,6 +41,7 @@ public class Stack123 : MonoBehaviour
 
     private void OnEnable()
     {
+        CheckForWeek();
     }
 
     private void CheckForWeek()
@@ -98,7 +99,7 @@ public class Stack123 : MonoBehaviour
             Destroy(SpawnObject);
         }
     }
-    public GameObject SpawnObjectFromResource(string ConcatPath, string ObjectName, bool isIncanvas)
+    public GameObject SpawnObjectFromResource(string ConcatPath, string ObjectName, bool isIncanvas = false)
     {
         GameObject result = (GameObject)Instantiate(Resources.Load(ConcatPath + "/" + ObjectName));
         // The "(Clone)" suffix is stripped so that lookups by name, such as "MainScreen" in

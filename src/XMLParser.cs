@@ -1,13 +1,10 @@
 using System.Collections.Generic;
-using LannoLin.Models;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using System.Xml.Linq;
 using System.Xml;
 using System.Xml.XPath;
 using System.IO;
-using LannoLin.Learning;
-using LannoLin.LearningModeSetting;
 
 /// <summary>
 /// Holds parsed letter stroke points and item lists, with a static instance.

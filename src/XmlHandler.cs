@@ -9,7 +9,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Text;
-using DoozyUI;
 
 /// <summary>
 /// Loads the four XML documents at startup and saves them again when the app pauses or quits; other

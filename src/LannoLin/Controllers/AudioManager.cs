@@ -3,7 +3,7 @@
  namespace LannoLin.Controllers
  {
      /// <summary>
-     /// Global audio flags, persisted under isBgMusic and isBgSound, which default to on (1) when
+     /// Global audio flags, persisted under isBgMusic and isSound, which default to on (1) when
      /// absent.
      /// </summary>
      public static class AudioManager
@@ -30,7 +30,7 @@
          public static void initAudioStatus()
          {
              SetBGMusicStatus(PlayerPrefs.GetInt("isBgMusic", 1) == 1 ? true : false);
-             SetBtnSoundStatus(PlayerPrefs.GetInt("isBgSound", 1) == 1 ? true : false);
+             SetBtnSoundStatus(PlayerPrefs.GetInt("isSound", 1) == 1 ? true : false);
          }
 
          public static void SetBGMusicStatus(bool Status)
@@ -47,7 +47,7 @@
          public static void SetBtnSoundStatus(bool Status)
          {
              IsBtnSound = Status;
-             PlayerPrefs.SetInt("isBgSound", Status ? 1 : 0);
+             PlayerPrefs.SetInt("isSound", Status ? 1 : 0);
              if (OnBgSound != null)
              {
                  OnBgSound(IsBtnSound);
