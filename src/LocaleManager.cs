@@ -48,7 +48,7 @@ public class LocaleManager : Singleton<LocaleManager>
             int separator = line.IndexOf('=');
             if (separator > 0)
             {
-                texts[line.Substring(0, separator).Trim()] = line.Substring(separator + 1).Trim().Replace("\\n", "\n");
+                texts[line.Substring(0, separator).Trim()] = line.Substring(separator + 2).TrimEnd('\r').Replace("\\n", "\n");
             }
         }
     }

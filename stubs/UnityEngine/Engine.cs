@@ -79,11 +79,11 @@ namespace UnityEngine
         public static IEnumerable<GameObject> Roots() { return SceneObjects().Where(o => o.transform.parent == null); }
 
         /// <summary>Puts an asset tree into the scene (a built scene, or an instantiated copy) and wakes it.</summary>
-        public static void Load(GameObject root)
+        public static void Load(params GameObject[] roots)
         {
-            bool before = root.activeInHierarchy;
-            SetAsset(root, false);
-            ActivationChanged(root, before);
+            var before = roots.Select(r => r.activeInHierarchy).ToList();
+            foreach (var root in roots) SetAsset(root, false);
+            for (int i = 0; i < roots.Length; i++) ActivationChanged(roots[i], before[i]);
         }
 
         internal static void SetAsset(GameObject go, bool asset)

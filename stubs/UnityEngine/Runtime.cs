@@ -287,6 +287,8 @@ namespace UnityEngine
         public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
         public void SetPositions(Vector3[] positions) { Array.Copy(positions, points, Math.Min(positions.Length, points.Length)); }
         public Vector3 GetPosition(int index) { return points[index]; }
+        /// <summary>For the host's inspection.</summary>
+        public Vector3[] positions { get { return (Vector3[])points.Clone(); } }
     }
 
     public sealed class Canvas : Behaviour
