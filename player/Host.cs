@@ -169,7 +169,7 @@ namespace Player
             string spec = onObject ? words[1] : words[0];
             int dot = spec.LastIndexOf('.');
             var type = FindType(spec.Substring(0, dot));
-            object target = onObject ? Find(words[0]).GetComponent(type) : null;
+            object target = !onObject ? null : type == typeof(GameObject) ? Find(words[0]) : (object)Find(words[0]).GetComponent(type);
             if (onObject && target == null) throw new ArgumentException(words[0] + " has no " + type.Name);
             return (target, type, spec.Substring(dot + 1), words.Skip(onObject ? 2 : 1).ToArray());
         }
@@ -182,6 +182,7 @@ namespace Player
             var values = method.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
             var result = method.Invoke(target, values);
             if (result is IEnumerator routine) ((MonoBehaviour)target ?? Stack123.instance).StartCoroutine(routine);
+            else if (method.ReturnType != typeof(void)) Print(member + " returned " + Format(result));
         }
 
         static object Convert(string word, Type type)
