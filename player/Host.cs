@@ -132,6 +132,7 @@ namespace Player
                 case "resume": Engine.Broadcast("OnApplicationPause", false); break;
                 case "call": Call(rest); break;
                 case "get": Get(rest); break;
+                case "set": Set(rest); break;
                 case "show": Show(Find(rest.Length == 0 ? "Canvas" : rest), 0); break;
                 case "quit": quitting = true; break;
                 default: Print("error: unknown command " + words[0]); break;
@@ -204,6 +205,15 @@ namespace Player
             var flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance | BindingFlags.FlattenHierarchy;
             object value = type.GetField(member, flags) is FieldInfo f ? f.GetValue(target) : type.GetProperty(member, flags).GetValue(target);
             Print(text.Split(' ').Last() + " = " + Format(value));
+        }
+
+        // Sets a field or property, as the inspector does.
+        void Set(string text)
+        {
+            var (target, type, member, args) = Resolve(text);
+            var flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance | BindingFlags.FlattenHierarchy;
+            if (type.GetField(member, flags) is FieldInfo f) f.SetValue(target, Convert(args[0], f.FieldType));
+            else { var p = type.GetProperty(member, flags); p.SetValue(target, Convert(args[0], p.PropertyType)); }
         }
 
         static string Format(object value)

@@ -28,6 +28,40 @@ public sealed class Session
 
     public string Play(params string[] commands) { return PlayWith("", commands); }
 
+    // A player kept running, for play that reads the screen before it answers.
+    public Live Start(string options = "")
+    {
+        var start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "player.dll") + "\" --data \"" + Data + "\" " + options)
+        {
+            RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false,
+        };
+        return new Live(Process.Start(start));
+    }
+
+    public sealed class Live : IDisposable
+    {
+        readonly Process process;
+        public Live(Process process) { this.process = process; }
+
+        // Runs the commands and returns what they printed; "wait 0" marks the end.
+        public string Do(params string[] commands)
+        {
+            foreach (var c in commands.Append("wait 0")) process.StandardInput.WriteLine(c);
+            process.StandardInput.Flush();
+            var lines = new List<string>();
+            string line;
+            while ((line = process.StandardOutput.ReadLine()) != null && line != "> wait 0") lines.Add(line);
+            return string.Join("\n", lines) + "\n";
+        }
+
+        public void Dispose()
+        {
+            process.StandardInput.Close();
+            process.WaitForExit(60000);
+            process.Dispose();
+        }
+    }
+
     public string File(string name) { return System.IO.File.ReadAllText(Path.Combine(Data, name)); }
     public void Write(string name, string text) { Directory.CreateDirectory(Data); System.IO.File.WriteAllText(Path.Combine(Data, name), text); }
 
