@@ -123,6 +123,9 @@ namespace Player
                     Find(parts[0]).SetActive(parts[1] == "on");
                     break;
                 case "spawn":
+                    // As a settings button: the settings screen goes and the chosen screen comes.
+                    var settings = Stack123.CanvasUIInstance.transform.Find("Setting_Screen");
+                    if (settings) UnityEngine.Object.Destroy(settings.gameObject);
                     int slash = rest.LastIndexOf('/');
                     Stack123.instance.SpawnObjectFromResource(rest.Substring(0, slash), rest.Substring(slash + 1), true);
                     break;
