@@ -88,6 +88,9 @@ public sealed class Session
         return output.Substring(at + command.Length + 3);
     }
 
+    // What the last run of that command printed.
+    public static string Of(string output, string command) { return After(output, command).Split("\n> ")[0].TrimEnd(); }
+
     public static string Until(string output, string command)
     {
         int at = output.IndexOf("> " + command + "\n", StringComparison.Ordinal);
