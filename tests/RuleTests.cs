@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 // Job 20 and the rules that the jobs rest on in the project classes that were missing: the input
@@ -22,6 +23,17 @@ public class RuleTests
     {
         string output = new Session().Play("call Canvas Stack123.OpenRateUS");
         Assert.Contains("url: https://play.google.com/store/apps/details?id=com.lannolin.numbers123.toddler.counting.tracing", output);
+    }
+
+    [Fact]
+    public void TheInputControllerKeepsOneInstance()
+    {
+        var first = new GameObject("first").AddComponent<gameInputController>();
+        var second = new GameObject("second");
+        second.AddComponent<gameInputController>();
+        Engine.Frame();
+        Assert.True(second == null);
+        Assert.Same(first, gameInputController.instance);
     }
 
     [Fact]
