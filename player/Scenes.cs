@@ -202,7 +202,7 @@ namespace Player
 
         static void BuildPrefabs()
         {
-            foreach (var p in new[] { "UIPrefeb/LetterSelection", "UIPrefeb/StickerCollect", "UIPrefeb/Toy-StickerCollector", "UIScreeens/SelectLanguage" })
+            foreach (var p in new[] { "UIPrefeb/LetterSelection", "UIPrefeb/StickerCollect", "UIPrefeb/Toy-StickerCollector", "UIPrefeb/SelectLanguage", "UIScreeens/SelectLanguage" })
                 Placeholder(p);
 
             var leaves = Prefab("UIPrefeb/Leaves", Make("Leaves", null, typeof(AudioSource), typeof(LeafAnim)));

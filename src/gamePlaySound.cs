@@ -27,6 +27,21 @@ public class gamePlaySound : MonoBehaviour
         MakeDefaultSoundPool();
     }
 
+    void OnEnable()
+    {
+        LocaleManager.OnLocaleChangedEvent += OnLocaleChanged;
+    }
+
+    void OnDisable()
+    {
+        LocaleManager.OnLocaleChangedEvent -= OnLocaleChanged;
+    }
+
+    void OnLocaleChanged(Locale locale)
+    {
+        MakeDefaultSoundPool();
+    }
+
     public IEnumerator PlayBtnClip(AudioClip clip, float delay = 0)
     {
         return PlayClip(clip, delay);

@@ -59,6 +59,16 @@ public class RuleTests
     }
 
     [Fact]
+    public void NumbersAreSpokenInTheLanguageAndTheFilledOneInBothWhenBothAreChosen()
+    {
+        const string say = "call gamePlaySound gamePlaySound.numSound 7 0 ";
+        string output = new Session().Play("wait 1", "call LocaleManager LocaleManager.ChangeLocale HI", say + "true", "wait 2",
+            "set Canvas XmlHandler.isBothSelected true", say + "false", "wait 2", say + "true", "wait 2");
+        var spoken = System.Array.FindAll(output.Split('\n'), l => l.StartsWith("sound: 7 "));
+        Assert.Equal(new[] { "sound: 7 (Audio/HI/7)", "sound: 7 (Audio/HI/7)", "sound: 7 (Audio/HI/7)", "sound: 7 (Audio/EN/7)" }, spoken);
+    }
+
+    [Fact]
     public void ADespawnedEffectIsReusedByThePool()
     {
         string output = new Session().Play("wait 1", "call ParticleSpawner ParticleSpawner.Spawn whip_particle", "get ParticleSpawner/whip_particle GameObject.activeSelf",
