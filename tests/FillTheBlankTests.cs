@@ -120,6 +120,26 @@ public class FillTheBlankTests
     }
 
     [Fact]
+    public void BackTwiceOnARewardClosesTheGameAndStepsTheCount()
+    {
+        using var live = StartGame(new Session());
+        string sticker = live.Do("set FillTheBlankNum.filledNumCount 2", "set Canvas/GameplayClose CloseAnim.CanNext true", Next, "wait 2",
+            "key Escape", "wait 0.3", "key Escape", "wait 2", "show Canvas", "get FillTheBlankNum.filledNumCount");
+        Assert.Equal("4", Session.Value(sticker, "FillTheBlankNum.filledNumCount"));
+        Assert.DoesNotContain("StickerCollect", Session.After(sticker, "show Canvas"));
+        Assert.Contains("box4", sticker);
+
+        string gift = live.Do("tap Canvas/MainScreenParent/MainScreen/box4", "wait 5", "set FillTheBlankNum.filledNumCount 6",
+            "set Canvas/GameplayClose CloseAnim.CanNext true", Next, "wait 1.5", "tap Canvas/GiftBox/GiftBox/gift_box_anim_rect", "wait 3.5",
+            "key Escape", "wait 0.3", "key Escape", "wait 2", "show Canvas", "get FillTheBlankNum.filledNumCount");
+        Assert.Contains("sound: TapGift", Session.Of(gift, "tap Canvas/GiftBox/GiftBox/gift_box_anim_rect"));
+        Assert.Equal("0", Session.Value(gift, "FillTheBlankNum.filledNumCount"));
+        Assert.DoesNotContain("GiftBox", Session.After(gift, "show Canvas"));
+        Assert.Contains("box4", gift);
+        Session.NoError(sticker + gift);
+    }
+
+    [Fact]
     public void RecordsAreKeptToFiftyAndOnlyWhenTheReportCardIsOn()
     {
         var s = new Session();

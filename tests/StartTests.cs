@@ -46,6 +46,17 @@ public class StartTests
     }
 
     [Fact]
+    public void ATapShortensTheIntro()
+    {
+        const string input = "get gameInputController gameInputController.canInput";
+        string waited = new Session().Play("wait 1", "wait 2.5", input);
+        string tapped = new Session().Play("wait 1", "click", "wait 2.5", input, "get Canvas/Logo_animation Animator.speed");
+        Assert.Equal("False", Session.Value(waited, "gameInputController.canInput"));
+        Assert.Equal("True", Session.Value(tapped, "gameInputController.canInput"));
+        Assert.Equal("75", Session.Value(tapped, "Animator.speed"));
+    }
+
+    [Fact]
     public void BoardsAnswerOnlyAfterTheIntro()
     {
         var s = new Session();
