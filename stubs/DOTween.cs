@@ -114,7 +114,6 @@ namespace DG.Tweening
             items.Add((at, t));
             return this;
         }
-        internal float End { get { return OneLoop; } }
     }
 
     public static class DOTween
@@ -200,7 +199,7 @@ namespace DG.Tweening
         public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
-        public static Sequence Append(this Sequence s, Tween t) { return s.Add(s.items.Count == 0 ? 0 : s.End, t, false); }
+        public static Sequence Append(this Sequence s, Tween t) { return s.Add(s.OneLoop, t, false); }
         public static Sequence Join(this Sequence s, Tween t) { return s.Add(0, t, true); }
         public static Sequence Insert(this Sequence s, float atPosition, Tween t) { return s.Add(atPosition, t, false); }
     }

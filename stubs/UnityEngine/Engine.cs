@@ -23,14 +23,12 @@ namespace UnityEngine
         public void StopCoroutine(string methodName) { Engine.StopCoroutines(c => c.owner == this && c.methodName == methodName); }
         public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(c => c.owner == this && c.root == routine); }
         public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(c => c == routine); }
-        public void StopAllCoroutines() { Engine.StopCoroutines(c => c.owner == this); }
 
         public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Engine.time + time, repeat = -1 }); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Engine.time + time, repeat = repeatRate }); }
         public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.owner == this); }
         public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
         public bool IsInvoking(string methodName) { return Engine.invokes.Any(i => i.owner == this && i.method == methodName); }
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class YieldInstruction { }
@@ -382,7 +380,7 @@ namespace UnityEngine
                 }
         }
 
-        static object CopyValue(object v, Dictionary<Object, Object> map)
+        internal static object CopyValue(object v, Dictionary<Object, Object> map)
         {
             switch (v)
             {
@@ -400,8 +398,6 @@ namespace UnityEngine
                 default: return v;
             }
         }
-
-        internal static object Remap(object v, Dictionary<Object, Object> map) { return CopyValue(v, map); }
 
         /// <summary>Ends the current scene: every object not kept by DontDestroyOnLoad goes.</summary>
         public static void UnloadScene()

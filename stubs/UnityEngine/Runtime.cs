@@ -38,7 +38,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Engine.OnLog(Convert.ToString(message)); }
-        public static void LogWarning(object message) { Engine.OnLog(Convert.ToString(message)); }
         public static void LogError(object message) { Engine.OnError(Convert.ToString(message)); }
     }
 
@@ -59,7 +58,7 @@ namespace UnityEngine
         public static void Quit() { OnQuit(); }
     }
 
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+    public static class SleepTimeout { public const int SystemSetting = -2; }
 
     public static class Screen
     {
@@ -123,7 +122,6 @@ namespace UnityEngine
         public static void SetString(string key, string value) { Prefs[key] = value ?? ""; Write(); }
         public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
         public static void DeleteKey(string key) { if (Prefs.Remove(key)) Write(); }
-        public static void Save() { }
     }
 
     public class TextAsset : Object
@@ -245,9 +243,7 @@ namespace UnityEngine
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public static Action<Animator, string> OnTrigger = (a, t) => { };
         public void SetTrigger(string name) { triggers.Add(name); OnTrigger(this, name); }
-        public void ResetTrigger(string name) { triggers.Remove(name); }
         public void SetBool(string name, bool value) { bools[name] = value; }
-        public bool GetBool(string name) { return bools.TryGetValue(name, out var v) && v; }
     }
 
     public abstract class StateMachineBehaviour : ScriptableObject

@@ -32,7 +32,7 @@ namespace UnityEngine.Events
         {
             var copy = (UnityEventBase)Activator.CreateInstance(GetType());
             foreach (var (target, method, arg) in persistent)
-                copy.persistent.Add(((Object)Engine.Remap(target, map), method, Engine.Remap(arg, map)));
+                copy.persistent.Add(((Object)Engine.CopyValue(target, map), method, Engine.CopyValue(arg, map)));
             return copy;
         }
     }
@@ -41,7 +41,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> calls = new List<UnityAction>();
         public void AddListener(UnityAction call) { calls.Add(call); }
-        public void RemoveListener(UnityAction call) { calls.Remove(call); }
         public void RemoveAllListeners() { calls.Clear(); }
         public void Invoke()
         {
