@@ -749,7 +749,7 @@ public class MainScreen : MonoBehaviour
             planesoundStop();
             isMoreAppsInScreen = true;
             MoreAppBg = true;
-            AlertMoreApps.GetComponentInChildren<Text>().text = "1";
+            AlertMoreApps.GetComponentInChildren<Text>(true).text = "1";
             MoreAppBtn.GetComponent<Animator>().SetTrigger("Normal");
             StartCoroutine(gamePlaySound.instance.PlayBtnClip(gamePlaySound.instance.btnClick));
             HighLightForMore.SetActive(false);

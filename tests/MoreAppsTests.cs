@@ -49,6 +49,14 @@ public class MoreAppsTests
         Assert.DoesNotContain("\n  MoreApps (", last);
         Assert.DoesNotContain("BgBlackMoreApps", last);
         Assert.Contains("box4", last);
+
+        // The parents tab hid the badge; holding again, and after a restart, still opens more apps.
+        string reopened = live.Do(Hold, "wait 3.2", Release, "wait 1", "show Canvas", "key Escape", "wait 1", "quit");
+        Assert.Contains("\n  MoreApps (", reopened);
+        using var restarted = s.Start();
+        string again = restarted.Do("wait 10", Hold, "wait 3.2", Release, "wait 1", "show Canvas");
+        Assert.Contains("\n  MoreApps (", again);
+        Session.NoError(early + opened + parents + preview + closed + reopened + again);
     }
 
     [Fact]

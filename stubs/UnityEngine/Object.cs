@@ -92,15 +92,15 @@ namespace UnityEngine
             foreach (var c in components) if (type.IsInstanceOfType(c) && !c.destroyed) return c;
             return null;
         }
-        public T GetComponentInChildren<T>()
+        public T GetComponentInChildren<T>(bool includeInactive = false)
         {
-            if (!activeInHierarchy && !isAsset) return default(T);
+            if (!includeInactive && !activeInHierarchy && !isAsset) return default(T);
             var own = GetComponent(typeof(T));
             if (own != null) return (T)(object)own;
             foreach (Transform child in transform)
             {
-                if (!child.gameObject.activeSelf) continue;
-                var found = child.gameObject.GetComponentInChildren<T>();
+                if (!includeInactive && !child.gameObject.activeSelf) continue;
+                var found = child.gameObject.GetComponentInChildren<T>(includeInactive);
                 if (found != null) return found;
             }
             return default(T);
