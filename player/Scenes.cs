@@ -153,7 +153,7 @@ namespace Player
             var music = Make("BGMusic", canvas, typeof(AudioSource), typeof(BgmusicChange));
             music.GetComponent<AudioSource>().enabled = false;
             music.GetComponent<AudioSource>().loop = true;
-            Clips(music.GetComponent<BgmusicChange>());
+            music.GetComponent<AudioSource>().clip = Clips(music.GetComponent<BgmusicChange>()).Bg;
 
             var gameLion = Off(Make("Lion", canvas, typeof(SkeletonAnimation), typeof(AudioSource), typeof(LionScriptGamePlay)));
             var lionScript = Clips(gameLion.GetComponent<LionScriptGamePlay>());

@@ -80,8 +80,9 @@ public class MainScreenTests
         Assert.DoesNotContain("sound: btnClick", output);
         Assert.Equal("False", Session.Value(output, "AudioSource.isPlaying"));
 
-        output = s.Play("call AudioManager.SetBGMusicStatus true", "call AudioManager.SetBtnSoundStatus true", "wait 10",
+        output = s.Play("wait 10", "call AudioManager.SetBGMusicStatus true", "call AudioManager.SetBtnSoundStatus true", "wait 1",
             "active Canvas/LionPopUp on", plane, "active Canvas/LionPopUp off", plane);
+        Assert.Contains("sound: Bg", Session.Of(output, "call AudioManager.SetBGMusicStatus true"));
         Assert.Equal("False", Session.Value(Session.Until(output, "active Canvas/LionPopUp off"), "AudioSource.isPlaying"));
         Assert.Equal("True", Session.Value(output, "AudioSource.isPlaying"));
     }

@@ -221,9 +221,9 @@ namespace UnityEngine
         public static Action<AudioSource, AudioClip> OnPlay = (s, c) => { };
         public void Play()
         {
-            if (!enabled || !gameObject.activeInHierarchy) return;
+            if (!enabled || !gameObject.activeInHierarchy || clip == null) return;
             isPlaying = true;
-            if (clip != null) OnPlay(this, clip);
+            OnPlay(this, clip);
         }
         public void PlayDelayed(float delay) { Play(); }
         public void Stop() { isPlaying = false; }
