@@ -103,6 +103,7 @@ namespace DG.Tweening
             float now = t * OneLoop;
             foreach (var (at, tw) in items.OrderBy(i => i.at))
                 if (now >= at + tw.delay) tw.Goto(Math.Min(now - at - tw.delay, tw.OneLoop * Math.Max(1, tw.loops)));
+                else if (tw.started) tw.Goto(0);
         }
 
         internal Sequence Add(float at, Tween t, bool join)
