@@ -38,7 +38,7 @@ public class FillTheBlankTests
     {
         var (board, balloons) = Read(live);
         int answer = Answer(board);
-        live.Do(Tap(balloons.First(b => b.Value == answer).Key), "wait 10");
+        Session.NoError(live.Do(Tap(balloons.First(b => b.Value == answer).Key), "wait 10"));
         return answer.ToString();
     }
 
@@ -79,27 +79,34 @@ public class FillTheBlankTests
         var s = new Session();
         using var live = StartGame(s);
         var firstBoard = Read(live).board;
-        string goodJob = live.Do("set Canvas/GameplayClose CloseAnim.CanNext true", Next, "wait 2", "show Canvas");
+        AnswerRound(live);
+        string goodJob = live.Do(Next, "wait 2", "show Canvas");
         Assert.Contains("GoodJob", goodJob);
         Assert.DoesNotContain("SmallBoard", goodJob);
         Assert.DoesNotContain("BloonContainer", goodJob);
 
-        string again = live.Do("wait 2", "get Canvas/GameplayClose CloseAnim.CanNext", Next, "wait 6");
+        string again = live.Do("wait 2", "get Canvas/GameplayClose CloseAnim.CanNext", Next, "wait 8");
         Assert.Equal("True", Session.Value(again, "CloseAnim.CanNext"));
         var secondBoard = Read(live).board;
         Assert.Contains("?", secondBoard);
         Assert.NotEqual(firstBoard, secondBoard);
 
-        string sticker = live.Do("set Canvas/GameplayClose CloseAnim.CanNext true", Next, "wait 1", "show Canvas");
+        AnswerRound(live);
+        string sticker = live.Do(Next, "wait 1", "show Canvas");
         Assert.Contains("  StickerCollect", sticker);
         Assert.DoesNotContain("FillTheBlankMode", sticker);
         // The sticker screen's own script would bring the Next button back.
-        string fourth = live.Do("wait 1", "set Canvas/GameplayClose CloseAnim.CanNext true", Next, "wait 6", "show Canvas", "get FillTheBlankNum.filledNumCount");
+        string fourth = live.Do("wait 1", "set Canvas/GameplayClose CloseAnim.CanNext true", Next, "wait 8", "show Canvas", "get FillTheBlankNum.filledNumCount");
         Assert.DoesNotContain("StickerCollect", fourth);
         Assert.Equal("4", Session.Value(fourth, "FillTheBlankNum.filledNumCount"));
         Assert.Contains("?", Read(live).board);
 
-        string gift = live.Do("set FillTheBlankNum.filledNumCount 6", "set Canvas/GameplayClose CloseAnim.CanNext true", Next, "wait 1", "show Canvas");
+        AnswerRound(live);
+        string fifth = live.Do(Next, "wait 2", "show Canvas/FillTheBlankMode", "wait 2", Next, "wait 8", "get FillTheBlankNum.filledNumCount");
+        Assert.Contains("  GoodJob", Session.Of(fifth, "show Canvas/FillTheBlankMode"));
+        Assert.Equal("6", Session.Value(fifth, "FillTheBlankNum.filledNumCount"));
+        AnswerRound(live);
+        string gift = live.Do(Next, "wait 1", "show Canvas");
         Assert.Contains("  GiftBox", gift);
         Assert.DoesNotContain("FillTheBlankMode", gift);
         // Not tapped: the box opens by itself after 5 s.
@@ -117,6 +124,7 @@ public class FillTheBlankTests
         var toy = Regex.Match(s.File("GiftCollection.xml"), @"<Toy name=""(\d+)"" />");
         Assert.InRange(int.Parse(toy.Groups[1].Value), 1, 24);
         Assert.Contains("?", Read(live).board);
+        Session.NoError(goodJob + again + sticker + fourth + fifth + gift + opened + after);
     }
 
     [Fact]
