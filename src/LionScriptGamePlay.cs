@@ -453,6 +453,7 @@ public class LionScriptGamePlay : MonoBehaviour
         yield return new WaitForSeconds(2.2f);
         LionShadow.GetComponent<RectTransform>().localScale = new Vector2(0.035f, 0.035f);
         LionShadow.GetComponent<RectTransform>().anchoredPosition = new Vector2(-49.72f, 0);
+        LionShadow.GetComponent<Image>().color = new Color(1, 1, 1, 1);
 
     }
     /// <summary>
@@ -644,6 +645,7 @@ public class LionScriptGamePlay : MonoBehaviour
                     }
                     else if (state.ToString().Equals("Dance_Loop"))
                     {
+                        dancepos++;
                         LionSkeletonAnimation.state.ClearTracks();
                         LionSkeletonAnimation.state.SetAnimation(0, "Dance_Loop", false);
 
@@ -651,7 +653,7 @@ public class LionScriptGamePlay : MonoBehaviour
                 }
                 else
                 {
-                    if (state.ToString().Equals("Dance_Pose"))
+                    if (state.ToString().Equals("Dance_Pose") || state.ToString().Equals("Dance_Loop"))
                     {
                         LionSkeletonAnimation.state.ClearTracks();
                         LionSkeletonAnimation.state.SetAnimation(0, "Dance_Loop_EB", false);

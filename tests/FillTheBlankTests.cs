@@ -198,7 +198,7 @@ public class FillTheBlankTests
 
         live.Do("active Canvas/Lion on", "wait 0.1");
         Assert.Equal("Idle,Idle,Idle_EB,Idle_New,Idle", Names("call Canvas/Lion LionScriptGamePlay.IdolOnBack", "wait 0.5", name, "wait 4", name, "wait 1", name, "wait 1", name, "wait 1", name));
-        Assert.Equal("Blowing_Whistle,Dance_Pose,Dance_Loop,Dance_Loop", Names("call Canvas/Lion LionScriptGamePlay.OnCompleteAnimation", "wait 0.5", name, "wait 1", name, "wait 1", name, "wait 1", name));
+        Assert.Equal("Blowing_Whistle,Dance_Pose,Dance_Loop,Dance_Loop,Dance_Loop_EB", Names("call Canvas/Lion LionScriptGamePlay.OnCompleteAnimation", "wait 0.5", name, "wait 1", name, "wait 1", name, "wait 1", name, "wait 1", name));
         Assert.Equal("Happy_Jumping,Dance_Pose", Names("call Canvas/Lion LionScriptGamePlay.TouchHappyJumping", "wait 0.5", name, "wait 1", name));
         Assert.Equal("Clapping,Idle,Dance_Step", Names("call Canvas/Lion LionScriptGamePlay.IdolOnBack", "wait 0.5", "call Canvas/Lion LionScriptGamePlay.CountingSound 1 2", name,
             "wait 1.2", name, "call Canvas/Lion LionScriptGamePlay.CountingSound 2 2", name));
