@@ -685,10 +685,14 @@ public class MainScreen : MonoBehaviour
             // opens. overrideSorting puts the button above it meanwhile.
             BgBlackMoreApps.GetComponent<Canvas>().sortingOrder = 2;
             // A release from the previous hold may still have its reset pending. It is cancelled
-            // so it cannot cut off this new hold.
+            // so it cannot cut off this new hold, and that hold's timer and fill are stopped here
+            // instead, so this hold runs its own 3 s.
             if (IsInvoking("InvokeMoreAppPopUp"))
             {
                 CancelInvoke("InvokeMoreAppPopUp");
+                CancelInvoke("LoadMoreApps");
+                Loading2.GetComponent<Image>().DOKill(false);
+                Loading2.GetComponent<Image>().fillAmount = 0;
             }
             isMoreAppsInScreen = true;
             MoreAppBtn.GetComponent<Animator>().SetTrigger("Pressed");

@@ -19,6 +19,9 @@ public class MoreAppsTests
         Assert.DoesNotContain("\n  MoreApps (", early);
         Assert.DoesNotContain("Loading1 (", early);
         Assert.Equal("0", Session.Value(early, "Image.fillAmount"));
+        // Pressed again right after a release: the new hold has its own 3 s.
+        string repressed = live.Do(Hold, "wait 1", Release, "wait 0.1", Hold, "wait 2.5", "get Stack123.Stack", Release, "wait 1");
+        Assert.Equal("[MainScreen]", Session.Value(repressed, "Stack123.Stack"));
 
         string opened = live.Do(Hold, "wait 3.2", Release, "wait 1", "show Canvas/MoreApps");
         Assert.Contains("KidsGames", opened);
@@ -56,7 +59,7 @@ public class MoreAppsTests
         using var restarted = s.Start();
         string again = restarted.Do("wait 10", Hold, "wait 3.2", Release, "wait 1", "show Canvas");
         Assert.Contains("\n  MoreApps (", again);
-        Session.NoError(early + opened + parents + preview + closed + reopened + again);
+        Session.NoError(early + repressed + opened + parents + preview + closed + reopened + again);
     }
 
     [Fact]
