@@ -67,9 +67,10 @@ public class ReportCardSummeryData : MonoBehaviour {
 		        LetterObject1 = transform.Find("LetterSelected").gameObject;
 		        LetterObject2 = transform.Find("LetterSelected1").gameObject;
 		        String Letter = PlayerPrefs.GetString("SelectedLetter");
-		        // If no Character has this Name, xmldata is null and the next line throws, so the
-		        // buttons are never enabled again.
-		        xmldata = XDoc.Element("Resources").Descendants("Character").Where(weapon => (string)weapon.Attribute("Name") == Letter).FirstOrDefault();
+		        // The last tracing Character with this Name, the one the index below settles on. If
+		        // there is none, xmldata is null and the next line throws, so the buttons are never
+		        // enabled again.
+		        xmldata = XDoc.Element("Resources").Descendants("Character").Where(weapon => (string)weapon.Attribute("Name") == Letter && (string)weapon.Attribute("mode") == "tracing").LastOrDefault();
 		        var LineArray = xmldata.Elements("LineID").ToArray();
 				// Every Character must carry a "mode" attribute, because .Value throws when it is
 				// missing. LoadPrev uses a cast instead, which yields null.
@@ -227,7 +228,7 @@ public class ReportCardSummeryData : MonoBehaviour {
 					NextButton.SetActive(true);
 				}
 				
-				xmldata = XDoc.Element("Resources").Descendants("Character").Where(weapon => (string)weapon.Attribute("Name") == LetterName1).FirstOrDefault();
+				xmldata = modeList[currentListindex];
 		        var LineArray = xmldata.Elements("LineID").ToArray();
 		        int count = 0;
 		        for (int i = 0; i < LineArray.Length; i++)
@@ -322,7 +323,7 @@ public class ReportCardSummeryData : MonoBehaviour {
 				}
 				currentListindex --;
 				string LetterName1=NameList[currentListindex].Value;
-				xmldata = XDoc.Element("Resources").Descendants("Character").Where(weapon => (string)weapon.Attribute("Name") == LetterName1).FirstOrDefault();
+				xmldata = modeList[currentListindex];
 			    var LineArray = xmldata.Elements("LineID").ToArray();
 				int count = 0;
 			    for (int i = 0; i < LineArray.Length; i++)

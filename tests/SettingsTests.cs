@@ -159,7 +159,8 @@ public class SettingsTests
     {
         var s = new Session();
         s.Play("wait 1");
-        s.Write("Tracing_Data.xml", Records);
+        // Records of other modes under the same names stand before each tracing one.
+        s.Write("Tracing_Data.xml", Records.Replace("Name=\"7\"", "Name=\"8\"").Replace("<Resources>", "<Resources><Character Name=\"5\" date=\"09-12-2026\" time=\"09:00:00 AM\" mode=\"FillBlank\" />"));
         const string points = "get Canvas/ReportCardSummary/LetterSelected1/a LineRenderer.positions";
         string output = s.Play("wait 10", "spawn UIPrefeb/ReportCard", "wait 1", "tap Canvas/ReportCard/MainContent/ListOfTracedNumber/TracedContent/5",
             "wait 4", "show Canvas/ReportCardSummary", points,
@@ -172,7 +173,8 @@ public class SettingsTests
         Assert.Contains("  ReportCard", back);
         Assert.DoesNotContain("ReportCardSummary", back);
         string file = s.File("Tracing_Data.xml");
-        Assert.DoesNotContain("Name=\"5\"", file);
+        Assert.DoesNotContain("Name=\"5\" date=\"10-12-2026\"", file);
+        Assert.Contains("Name=\"5\" date=\"09-12-2026\"", file);
         Assert.Contains("Name=\"8\"", file);
         Session.NoError(output);
     }
