@@ -23,7 +23,7 @@ public class DestroyObject : MonoBehaviour {
 			yield return new WaitForSeconds (Delay);
 
 			if (despawn) {
-				ParticleSpawner.ParticlePool.Despawn (this.transform, Delay);
+				ParticleSpawner.ParticlePool.Despawn (this.transform);
 				this.transform.SetParent (ParticleSpawner.PartiplePoolRoot);
 			} else {
 				// Second wait makes destruction happen at 2 × Delay, e.g. Delay 1.5 destroys after

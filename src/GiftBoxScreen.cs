@@ -99,12 +99,14 @@ public class GiftBoxScreen : MonoBehaviour
             // screen.
             ParticleSpawner.ParticlePool.Despawn(this.transform.Find("balloon").transform);
             ballon.transform.SetParent(ParticleSpawner.PartiplePoolRoot);
+            ballon = null;
         }
 
         if (ballon_test != null)
         {
             ParticleSpawner.ParticlePool.Despawn(ballon_test.transform);
             ballon_test.transform.SetParent(ParticleSpawner.PartiplePoolRoot);
+            ballon_test = null;
         }
     }
 

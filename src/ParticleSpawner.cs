@@ -1,4 +1,3 @@
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -46,20 +45,6 @@ public class ParticleSpawner : MonoBehaviour
         if (!despawned.Contains(spawned))
         {
             despawned.Add(spawned);
-        }
-    }
-
-    public void Despawn(Transform spawned, float delay)
-    {
-        StartCoroutine(DespawnAfter(spawned, delay));
-    }
-
-    IEnumerator DespawnAfter(Transform spawned, float delay)
-    {
-        yield return new WaitForSeconds(delay);
-        if (spawned != null)
-        {
-            Despawn(spawned);
         }
     }
 }

@@ -251,10 +251,12 @@ public class Stack123 : MonoBehaviour
         if (transform.Find("StickerCollect"))
         {
 
-            // Unlike the other activities, this branch increments without wrapping, and because it
-            // is a separate if and not an else-if, it can run after the GiftBox branch in the same
-            // pass.
-            DrawlinGameplay.LetterCompletedCount++;
+            // Because this is a separate if and not an else-if, it can run after the GiftBox branch
+            // in the same pass.
+            if (DrawlinGameplay.LetterCompletedCount == 7)
+                DrawlinGameplay.LetterCompletedCount = 0;
+            else
+                DrawlinGameplay.LetterCompletedCount++;
             Destroy(transform.Find("StickerCollect").gameObject);
         }
     }

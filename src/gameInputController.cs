@@ -32,7 +32,7 @@ public class gameInputController : MonoBehaviour
 			return;
 		}
 
-		_instance=GameObject.FindObjectOfType<gameInputController>();
+		_instance=this;
 		DontDestroyOnLoad(gameObject);
 	}
 
