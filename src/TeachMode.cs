@@ -107,7 +107,8 @@ public class TeachMode : MonoBehaviour
     private void Update()
     {
         // The Escape key mirrors BackFromTeachingMode: it saves the same state and closes the
-        // screen, but does not pop the stack or play a sound.
+        // screen, but does not pop the stack (Stack123.Update does on the same key) or play a
+        // sound.
         if (Input.GetKeyDown(KeyCode.Escape))
         {
             if (gameInputController.instance.canInput)

@@ -69,7 +69,8 @@ public class TraceMode : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.Escape) && gameInputController.instance.canInput == true)
         {
             gameInputController.instance.DisableInputForDelay(0.9f);
-            // Unlike BackFromTraceMode, this path does not pop the stack.
+            // Unlike BackFromTraceMode, this path does not pop the stack: Stack123.Update pops it
+            // on the same key.
             Invoke("CloseInvoke", 0.1f);
         }
     }
