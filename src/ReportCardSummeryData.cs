@@ -221,7 +221,6 @@ public class ReportCardSummeryData : MonoBehaviour {
 					Destroy(t.gameObject);
 				}
 				currentListindex ++;
-				string LetterName1=NameList[currentListindex].Value;
 				if(currentListindex >= NameList.Length){
 					NextButton.SetActive(false);
 				}else{
@@ -322,7 +321,6 @@ public class ReportCardSummeryData : MonoBehaviour {
 					Destroy(t.gameObject);
 				}
 				currentListindex --;
-				string LetterName1=NameList[currentListindex].Value;
 				xmldata = modeList[currentListindex];
 			    var LineArray = xmldata.Elements("LineID").ToArray();
 				int count = 0;
