@@ -9,7 +9,7 @@ using UnityEngine.UI;
 public class ChangeLocale : MonoBehaviour {
 
 	void Start () {
-		gameObject.GetComponentInChildren<Text> ().text = LocaleManager.Instance.currentLocale.languageLocale.ToString();
+		gameObject.GetComponentInChildren<Text> ().text = LocaleManager.Instance.currentLocale.languageLocale;
 	}
 
 	public void OnLocaleChangeButtonPressed ()
@@ -21,6 +21,6 @@ public class ChangeLocale : MonoBehaviour {
 		} else {
 			LocaleManager.Instance.ChangeLocale ("EN");
 		}
-		gameObject.GetComponentInChildren<Text> ().text = LocaleManager.Instance.currentLocale.languageLocale.ToString();
+		gameObject.GetComponentInChildren<Text> ().text = LocaleManager.Instance.currentLocale.languageLocale;
 	}
 }

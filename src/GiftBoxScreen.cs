@@ -146,7 +146,7 @@ public class GiftBoxScreen : MonoBehaviour
         yield return new WaitForSeconds(1f);
         if (PlayerPrefs.GetInt("GiftHint") == 0)
         {
-            ClickHint = Instantiate(Resources.Load("UIPrefeb/Mode/hand_click_Parent", typeof(GameObject)) as GameObject) as GameObject;
+            ClickHint = Instantiate(Resources.Load("UIPrefeb/Mode/hand_click_Parent", typeof(GameObject)) as GameObject);
             
             ClickHint.transform.SetParent(this.transform);
             ClickHint.GetComponent<RectTransform>().localScale = Vector3.one;
@@ -156,7 +156,7 @@ public class GiftBoxScreen : MonoBehaviour
         }
         if (PlayerPrefs.GetInt("GiftHint") == 1)
         {
-            ClickHint = Instantiate(Resources.Load("UIPrefeb/Mode/hand_click_Parent", typeof(GameObject)) as GameObject) as GameObject;
+            ClickHint = Instantiate(Resources.Load("UIPrefeb/Mode/hand_click_Parent", typeof(GameObject)) as GameObject);
             ClickHint.transform.SetParent(this.transform);
             ClickHint.GetComponent<RectTransform>().localScale = Vector3.one;
             ClickHint.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(35, -180, -5);

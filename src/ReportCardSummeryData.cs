@@ -116,7 +116,7 @@ public class ReportCardSummeryData : MonoBehaviour {
 					}
 		            FreeHandLine = new GameObject("a", typeof(RectTransform));
 					LineRenderer lr = FreeHandLine.AddComponent<LineRenderer>();
-					FreeHandLine.GetComponent<LineRenderer>().material = Resources.Load("Patterns/Tracing_Summery", typeof(Material)) as Material;;
+					FreeHandLine.GetComponent<LineRenderer>().material = Resources.Load("Patterns/Tracing_Summery", typeof(Material)) as Material;
 					lr.SetVertexCount(0);
 					lr.SetColors(Color.red,Color.red);
 					lr.useWorldSpace = false;

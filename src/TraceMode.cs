@@ -48,12 +48,12 @@ public class TraceMode : MonoBehaviour
           // Assumes a child named Button plus the stored number exists, for example Button3 for a
           // count of 3.
           GameObject obj = transform.Find("MainContent/BackGround/Contain/RepeatTracing_Parent/BtnContainer/Button" + PlayerPrefs.GetInt("RepeatNumber")).gameObject;
-          obj.GetComponent<Image>().sprite =Resources.Load<Sprite>("TracingModeSetting/greenSelectionBox") as Sprite; 
+          obj.GetComponent<Image>().sprite =Resources.Load<Sprite>("TracingModeSetting/greenSelectionBox"); 
           obj.transform.Find("Text").GetComponent<Text>().color = new Color(0.023529412f,0.5529412f,0.18039216f);
         } else {
         PlayerPrefs.SetInt("RepeatNumber",1);
          GameObject obj = transform.Find("MainContent/BackGround/Contain/RepeatTracing_Parent/BtnContainer/Button1").gameObject;
-          obj.GetComponent<Image>().sprite =Resources.Load<Sprite>("TracingModeSetting/greenSelectionBox") as Sprite; 
+          obj.GetComponent<Image>().sprite =Resources.Load<Sprite>("TracingModeSetting/greenSelectionBox"); 
           obj.transform.Find("Text").GetComponent<Text>().color = new Color(0.023529412f,0.5529412f,0.18039216f);
        }
         
@@ -139,15 +139,15 @@ public class TraceMode : MonoBehaviour
         // Resets the previously selected button to the default sprite and purple text before
         // highlighting the new one.
         GameObject obj = transform.Find("MainContent/BackGround/Contain/RepeatTracing_Parent/BtnContainer/Button" + PlayerPrefs.GetInt("RepeatNumber")).gameObject;
-        obj.GetComponent<Image>().sprite =Resources.Load<Sprite>("TracingModeSetting/Button") as Sprite; 
+        obj.GetComponent<Image>().sprite =Resources.Load<Sprite>("TracingModeSetting/Button"); 
         obj.transform.Find("Text").GetComponent<Text>().color = new Color(0.5764706f,0.019607844f,0.60784316f);
 
         int num = 0;
         // A button without a Text child stores 0, which Start later treats as unset.
         if (btn.transform.Find("Text"))
-            num = int.Parse(btn.transform.Find("Text").GetComponent<Text>().text.ToString());
+            num = int.Parse(btn.transform.Find("Text").GetComponent<Text>().text);
         PlayerPrefs.SetInt("RepeatNumber", num);
-        btn.GetComponent<Image>().sprite =Resources.Load<Sprite>("TracingModeSetting/greenSelectionBox") as Sprite; 
+        btn.GetComponent<Image>().sprite =Resources.Load<Sprite>("TracingModeSetting/greenSelectionBox"); 
         btn.transform.Find("Text").GetComponent<Text>().color = new Color(0.023529412f,0.5529412f,0.18039216f);
         
     }

@@ -6,7 +6,7 @@ public class newLionScript : MonoBehaviour
     /// Static initializers run once, on first use, so later resolution or orientation changes are
     /// ignored.
     /// </summary>
-    public static float aspectRatio = (float)Screen.width / (float)Screen.height;
+    public static float aspectRatio = (float)Screen.width / Screen.height;
     /// <summary>
     /// E.g. 1920x1080: 1.78 / 1.5 ≈ 1.19. A 1.5 ratio gives 1.
     /// </summary>
