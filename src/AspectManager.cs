@@ -49,7 +49,7 @@ public class AspectManager : MonoBehaviour {
 	}
 	public float ChangeMainScreeAspect(){
 		ScreenAspect = (float)Screen.width / Screen.height;
-		float tmpsca=0.0f;
+		float tmpsca;
 		if (ScreenAspect < 1.5f) {
 			// Scale factor for narrow screens: at 4:3, 1.22 / 1.333 gives about 0.915. At 1.5 or
 			// wider it is 1.

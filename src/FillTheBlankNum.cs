@@ -328,8 +328,7 @@ public class FillTheBlankNum : MonoBehaviour {
       }
     }
 
-    string str = "";
-    str = BoardBlankValue[0];
+    string str = BoardBlankValue[0];
     blankSpace1.text = str;
     if (str == "?") {
       rightBlank = blankSpace1;
@@ -833,7 +832,6 @@ public class FillTheBlankNum : MonoBehaviour {
       if (smallBoard != null) {
         iTween.MoveTo (smallBoard, iTween.Hash ("x", 69, "time", 2.55f, "easetype", iTween.EaseType.linear, "isLocal", true));
         iTween.MoveTo (FillBlankNumber, iTween.Hash ("x", 0, "time", 2.55f, "easetype", iTween.EaseType.linear, "isLocal", true));
-        GameObject MainBg = this.transform.parent.Find ("GamePlayMainBG").gameObject;
 		gamePlaySound.instance.TriggerAnimation ();
       }
       yield return new WaitForSeconds(2.6f);
@@ -922,7 +920,6 @@ public class FillTheBlankNum : MonoBehaviour {
 		File.WriteAllBytes (Application.persistentDataPath + "/" + tempData + ".xml", dataAsBytes);
 	} else {
 		XDocument XmlDocument = XDocument.Load (Application.persistentDataPath + "/" + tempData + ".xml");
-		var NumberOfData = XmlDocument.Element ("Resources").Elements ("Character").Attributes ("Name").ToArray ();
 		XElement rootxElement1 = XmlDocument.Element ("Resources");
 		XElement childElement1 = new XElement ("Character");
 		XAttribute childAttribute1 = new XAttribute ("Name", LetterChar);

@@ -202,15 +202,12 @@ public class MainScreen : MonoBehaviour
     {
         AudioManager.initAudioStatus();
         Invoke("StartMusic", 0.15f);
-        float aspect = AspectManager.instance.ChangeMainScreeAspect();
+        AspectManager.instance.ChangeMainScreeAspect();
         LocaleManager.OnLocaleChangedEvent += OnLocaleChanged;
     }
 
     void StartMusic()
     {
-        if (LionAnimationScript.instance != null)
-        {
-        }
         if (AudioManager.isBGMusicEnabled)
         {
             StartCoroutine(BgmusicChange.instance.MainMenuMusic());

@@ -90,7 +90,7 @@ public class MoreApps : MonoBehaviour
                     
                     else
                     {
-                        GameObject ss = Stack123.instance.SpawnObjectFromResource("UIPrefeb", "Setting_Screen", true);
+                        Stack123.instance.SpawnObjectFromResource("UIPrefeb", "Setting_Screen", true);
                     }
                     Destroy(gameObject);
                 }
@@ -142,7 +142,7 @@ public class MoreApps : MonoBehaviour
             Stack123.instance.PopData();
             if (!MainScreen.instance.BgBlackMoreApps.activeInHierarchy)
             {
-                GameObject ss = Stack123.instance.SpawnObjectFromResource("UIPrefeb", "Setting_Screen", true);
+                Stack123.instance.SpawnObjectFromResource("UIPrefeb", "Setting_Screen", true);
             }
             else
             {
@@ -228,27 +228,27 @@ public class MoreApps : MonoBehaviour
     /// </summary>
     void AbcSpellingFun()
     {
-        GameObject ss = Stack123.instance.SpawnObjectFromResource("UIPrefeb/Mode", "MoreAppsInstall", true);
+        Stack123.instance.SpawnObjectFromResource("UIPrefeb/Mode", "MoreAppsInstall", true);
         Singleton<MoreAppsInstall>.Instance.ScreenToVisible("AbcSpelling");
     }
     void onAbcKidsFun()
     {
-        GameObject ss = Stack123.instance.SpawnObjectFromResource("UIPrefeb/Mode", "MoreAppsInstall", true);
+        Stack123.instance.SpawnObjectFromResource("UIPrefeb/Mode", "MoreAppsInstall", true);
         Singleton<MoreAppsInstall>.Instance.ScreenToVisible("AbcKids");
     }
     void onPuzzleKidsFun()
     {
-        GameObject ss = Stack123.instance.SpawnObjectFromResource("UIPrefeb/Mode", "MoreAppsInstall", true);
+        Stack123.instance.SpawnObjectFromResource("UIPrefeb/Mode", "MoreAppsInstall", true);
         Singleton<MoreAppsInstall>.Instance.ScreenToVisible("PuzzleKids");
     }
     void onMathKidsFun()
     {
-        GameObject ss = Stack123.instance.SpawnObjectFromResource("UIPrefeb/Mode", "MoreAppsInstall", true);
+        Stack123.instance.SpawnObjectFromResource("UIPrefeb/Mode", "MoreAppsInstall", true);
         Singleton<MoreAppsInstall>.Instance.ScreenToVisible("MathKids");
     }
     void onColorAndShapeFun()
     {
-        GameObject ss = Stack123.instance.SpawnObjectFromResource("UIPrefeb/Mode", "MoreAppsInstall", true);
+        Stack123.instance.SpawnObjectFromResource("UIPrefeb/Mode", "MoreAppsInstall", true);
         Singleton<MoreAppsInstall>.Instance.ScreenToVisible("ColorAndShape");
     }
     /// <summary>

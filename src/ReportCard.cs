@@ -93,7 +93,6 @@ public class ReportCard : MonoBehaviour
 			// With no file, xmlDoc stays null and Start shows the empty state.
 			return;
 		}
-		int cardcontentframe = cardDetail.transform.childCount;
 		items = xmlDoc.Element ("Resources").Elements ("Character").ToArray ();
 		nameData = new string[items.Length];
 		foreach (XElement element in items) {

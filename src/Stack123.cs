@@ -139,10 +139,6 @@ public class Stack123 : MonoBehaviour
         {
             transform.Find("Logo_animation").GetComponent<AudioSource>().Stop();
         }
-        foreach (GameObject obj in Stack)
-        {
-        }
-
     }
 
     public static GameObject Peek()
@@ -151,9 +147,6 @@ public class Stack123 : MonoBehaviour
     }
     public void PopData()
     {
-        foreach (GameObject obj in Stack.ToArray())
-        {
-        }
         // The main screen is never popped. Pressing back there quits the app, so the stack keeps
         // at least that entry. Peek throws if the stack is empty.
         if (Peek().name.Equals("MainScreen"))

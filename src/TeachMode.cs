@@ -63,8 +63,7 @@ public class TeachMode : MonoBehaviour
                     SelectedData.Remove(0);
                 }
             }
-            string tempString = string.Empty;
-            tempString = PlayerPrefs.GetString("SelectedNumber");
+            string tempString = PlayerPrefs.GetString("SelectedNumber");
             if (tempString != " ")
             {
                 // The stored string ends with "/", so "2/7/" splits into "2", "7" and "". The

@@ -106,8 +106,7 @@ public class VisibleMode : MonoBehaviour {
 			IntreactAllToggle ();
 			xdoc_VisibleMode.Element ("ReportCardData").Element ("IsTracingMode").Value = "on";
 		} else {
-			string tracingMode = "IsTracingMode";
-			ToggleIsOff (tracingMode);
+			ToggleIsOff ("IsTracingMode");
 		}
 	}
 	public void CountingModeFlag(Toggle btn)
@@ -121,8 +120,7 @@ public class VisibleMode : MonoBehaviour {
 			IntreactAllToggle ();
 			xdoc_VisibleMode.Element ("ReportCardData").Element ("IsCountingMode").Value = "on";
 		} else  {
-			string countingMode = "IsCountingMode";
-			ToggleIsOff (countingMode);
+			ToggleIsOff ("IsCountingMode");
 		}
 	}
 
@@ -137,8 +135,7 @@ public class VisibleMode : MonoBehaviour {
 			IntreactAllToggle ();
 			xdoc_VisibleMode.Element ("ReportCardData").Element ("IsTouchNumMode").Value = "on";
 		} else {
-			string touch = "IsTouchNumMode";
-			ToggleIsOff (touch);
+			ToggleIsOff ("IsTouchNumMode");
 		}
 	}
 
@@ -153,8 +150,7 @@ public class VisibleMode : MonoBehaviour {
 			IntreactAllToggle ();
 			xdoc_VisibleMode.Element ("ReportCardData").Element ("IsFillBlankMode").Value = "on";
 		} else {
-			string fillTheBlankMode = "IsFillBlankMode";
-			ToggleIsOff (fillTheBlankMode);
+			ToggleIsOff ("IsFillBlankMode");
 		}
 	}
 

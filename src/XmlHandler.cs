@@ -156,7 +156,7 @@ public class XmlHandler : MonoBehaviour
 		// main screen stays hidden until OnLanguagePopupClose is called.
 		if (CountryCode == "IN" || CountryCode == "in") {
 			if (PlayerPrefs.GetInt ("LanguageSelection", 0) == 0) {
-				GameObject language = Stack123.instance.SpawnObjectFromResource ("UIPrefeb", "SelectLanguage", true);
+				Stack123.instance.SpawnObjectFromResource ("UIPrefeb", "SelectLanguage", true);
 				MainscreeParent.gameObject.SetActive (false);
 				MainscreeParent.transform.localScale = Vector3.zero;
 				MainscreeParent.transform.Find ("MainScreen").GetComponent<MainScreen> ().enabled = false;
@@ -247,8 +247,6 @@ public class XmlHandler : MonoBehaviour
 		if(Input.GetMouseButtonDown(0) && PlayerPrefs.GetInt("LanguageSelection",0) == 1)
 		{
 			Invoke ("OnWithDelay", 0.4f);
-			if (PlayerPrefs.GetInt ("isBgMusic", 1) == 1) {
-			}
 		}
 	}
 
