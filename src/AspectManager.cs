@@ -49,14 +49,14 @@ public class AspectManager : MonoBehaviour {
 	}
 	public float ChangeMainScreeAspect(){
 		ScreenAspect = (float)Screen.width / Screen.height;
-		float tmpsca;
+		float scale;
 		if (ScreenAspect < 1.5f) {
 			// Scale factor for narrow screens: at 4:3, 1.22 / 1.333 gives about 0.915. At 1.5 or
 			// wider it is 1.
-			tmpsca=1.22f/ScreenAspect;
+			scale=1.22f/ScreenAspect;
 		} else {
-			tmpsca=1f;
+			scale=1f;
 		}
-		return tmpsca;
+		return scale;
 	}
 }

@@ -61,7 +61,7 @@ public class FillTheBlankNum : MonoBehaviour {
   int ToFillValue;
   int SoundTobePlay;
   bool rightBallonClicked = false;
-  bool isBankFilled;
+  bool isBlankFilled;
   [Header("FillTheBlank:")]
   public AudioClip AfterTaskComplete;
   public AudioClip BalloonsiTween;
@@ -97,7 +97,7 @@ public class FillTheBlankNum : MonoBehaviour {
   }
 
   private void OnEnable () {
-    isBankFilled = false;
+    isBlankFilled = false;
     LocaleManager.OnLocaleChangedEvent += OnLocaleChanged;
   }
 
@@ -383,7 +383,7 @@ public class FillTheBlankNum : MonoBehaviour {
 
   public void TapOnBoardNum (Text NumberInBlank) {
     gameInputController.instance.DisableInputForDelay(0.6f);
-    if (!isBankFilled) {
+    if (!isBlankFilled) {
       if (NumberInBlank.text != "?") {
         if (AudioManager.IsBtnSound) {
           gamePlaySound.instance.numSound (int.Parse (NumberInBlank.text), 0f, false);
@@ -463,7 +463,7 @@ public class FillTheBlankNum : MonoBehaviour {
 	  // must be set before that redraw.
 	  rightBallonClicked = true;
       RightBalloonIs = clickedBaloonObj;
-      isBankFilled = true;
+      isBlankFilled = true;
       StartCoroutine(LionScriptGamePlay.instance.HappyJumping());
       CancelInvoke ("repeatSayHi");
       clickedBaloonObj.transform.GetComponent<Animator> ().SetTrigger ("Click");
@@ -566,11 +566,11 @@ public class FillTheBlankNum : MonoBehaviour {
   }
 
   void stopEmmit (Transform g) {
-    ParticleSystem num = g.GetComponent<ParticleSystem> ();
-    num.Stop ();
-    foreach (Transform f in g) {
-      num = f.GetComponent<ParticleSystem> ();
-      num.Stop ();
+    ParticleSystem PS = g.GetComponent<ParticleSystem> ();
+    PS.Stop ();
+    foreach (Transform child in g) {
+      PS = child.GetComponent<ParticleSystem> ();
+      PS.Stop ();
     }
   }
 
@@ -716,11 +716,11 @@ public class FillTheBlankNum : MonoBehaviour {
     }
   }
   void startEmmit (Transform g) {
-    ParticleSystem num = g.GetComponent<ParticleSystem> ();
-    num.Play ();
-    foreach (Transform f in g) {
-      num = f.GetComponent<ParticleSystem> ();
-      num.Play ();
+    ParticleSystem PS = g.GetComponent<ParticleSystem> ();
+    PS.Play ();
+    foreach (Transform child in g) {
+      PS = child.GetComponent<ParticleSystem> ();
+      PS.Play ();
     }
   }
 
@@ -742,7 +742,7 @@ public class FillTheBlankNum : MonoBehaviour {
 	startEmmit (Leaf);
     filledNumCount++;
     ConstantData.isCorrectBtnPressed = false;
-    isBankFilled = false;
+    isBlankFilled = false;
     animSpace1.SetTrigger ("BackToIdle");
     animSpace1.enabled = false;
     animSpace2.SetTrigger ("BackToIdle");

@@ -126,8 +126,8 @@ public class MoreApps : MonoBehaviour
     }
     void animOutCallFree()
     {
-        GameObject ss = Stack123.instance.SpawnObjectFromResource("UIPrefeb", "ItsFREE", true);
-        animationPopup._instance.popUpInAnimation(ss.transform.Find("MainContent").gameObject, 0.0f);
+        GameObject itsFree = Stack123.instance.SpawnObjectFromResource("UIPrefeb", "ItsFREE", true);
+        animationPopup._instance.popUpInAnimation(itsFree.transform.Find("MainContent").gameObject, 0.0f);
     }
     /// <summary>
     /// Closes through the close button and follows the same backdrop rule as Escape.

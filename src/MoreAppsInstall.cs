@@ -14,7 +14,7 @@ public class MoreAppsInstall : Singleton<MoreAppsInstall>
     List<string> ListOfGame = new List<string>();
     public GameObject MaskContainer;
     int IndexOfGame;
-    int TotalMemberInList;
+    int LastIndexOfGame;
      string CurrentActiveLink = string.Empty;
     string NumberAndTracingURL = "https://play.google.com/store/apps/details?id=com.lannolin.numbers123.toddler.counting.tracing";
     string SpellKidsURL = "https://play.google.com/store/apps/details?id=com.lannolin.abc.spelling.toddler.spell.phonics";
@@ -22,9 +22,9 @@ public class MoreAppsInstall : Singleton<MoreAppsInstall>
     string MathKidsURL = "https://play.google.com/store/apps/details?id=com.lannolin.math.kids.counting";
     string ColorAndShapeURL = "https://play.google.com/store/apps/details?id=com.lannolin.shapes.colors.toddler";
     string PuzzleKidsURL = "https://play.google.com/store/apps/details?id=com.lannolin.jigsaw.puzzles.kids";
-    string GPURL = "https://play.google.com/store/apps/details?id=com.lannolin.gummy.paradise.drag.match";
-    string BPURL = "https://play.google.com/store/apps/details?id=com.lannolin.match3_balloon_puzzle_game";
-    string ICPURL = "https://play.google.com/store/apps/details?id=com.lannolin.ice.cream.paradise.match3";
+    string GummyParadiseURL = "https://play.google.com/store/apps/details?id=com.lannolin.gummy.paradise.drag.match";
+    string BalloonParadiseURL = "https://play.google.com/store/apps/details?id=com.lannolin.match3_balloon_puzzle_game";
+    string IcecreamParadiseURL = "https://play.google.com/store/apps/details?id=com.lannolin.ice.cream.paradise.match3";
     // Use this for initialization
     void Start()
     {
@@ -60,9 +60,9 @@ public class MoreAppsInstall : Singleton<MoreAppsInstall>
             ListOfGame.Add("ColorAndShape");
             ListOfGame.Add("PuzzleKids");
             ListOfGame.Add("AbcSpelling");
-            // TotalMemberInList holds the last valid index, not the count: 5 entries give 4 and 3
+            // LastIndexOfGame holds the last valid index, not the count: 5 entries give 4 and 3
             // entries give 2. Both wrap checks depend on this.
-            TotalMemberInList = 4;
+            LastIndexOfGame = 4;
 
         }
         else if (!ConstantData.IsMoreAppKids)
@@ -71,7 +71,7 @@ public class MoreAppsInstall : Singleton<MoreAppsInstall>
             ListOfGame.Add("GummyParadise");
             ListOfGame.Add("BalloonParadise");
             ListOfGame.Add("IcecreamParadise");
-            TotalMemberInList = 2;
+            LastIndexOfGame = 2;
         }
         CurrentActiveLink = GameName;
         // Only the chosen page is activated and moved to x 0, keeping its y. Other pages keep the
@@ -93,25 +93,25 @@ public class MoreAppsInstall : Singleton<MoreAppsInstall>
             // Example with the kids list: from index 4, next wraps to 0 and page 4 slides out to
             // the left.
             IndexOfGame++;
-            if (IndexOfGame > TotalMemberInList)
+            if (IndexOfGame > LastIndexOfGame)
             {
                 IndexOfGame = 0;
             }
             CurrentActiveLink = ListOfGame[IndexOfGame];
-            GameObject gg = MaskContainer.transform.Find(ListOfGame[IndexOfGame]).gameObject;
+            GameObject incomingPage = MaskContainer.transform.Find(ListOfGame[IndexOfGame]).gameObject;
             // The incoming page starts 1080 units to the right and slides to 0 in 0.5 s. The 0.8 s
             // lock outlasts the slide, so taps cannot overlap.
-            gg.GetComponent<RectTransform>().anchoredPosition3D = new Vector2(1080f, 0);
-            gg.SetActive(true);
-            gg.transform.DOLocalMoveX(0, 0.5f);
+            incomingPage.GetComponent<RectTransform>().anchoredPosition3D = new Vector2(1080f, 0);
+            incomingPage.SetActive(true);
+            incomingPage.transform.DOLocalMoveX(0, 0.5f);
             // The outgoing page is the last one after a wrap, otherwise the previous index. The
             // lambda reads IndexOfGame when the tween completes, and the lock keeps it unchanged
             // until then.
-            if (IndexOfGame == 0 && MaskContainer.transform.Find(ListOfGame[TotalMemberInList]).gameObject.activeSelf )
+            if (IndexOfGame == 0 && MaskContainer.transform.Find(ListOfGame[LastIndexOfGame]).gameObject.activeSelf )
             {
-                MaskContainer.transform.Find(ListOfGame[TotalMemberInList]).DOLocalMoveX(-1080, 0.5f).OnComplete(()=>
+                MaskContainer.transform.Find(ListOfGame[LastIndexOfGame]).DOLocalMoveX(-1080, 0.5f).OnComplete(()=>
                 {
-                    MaskContainer.transform.Find(ListOfGame[TotalMemberInList]).gameObject.SetActive(false);
+                    MaskContainer.transform.Find(ListOfGame[LastIndexOfGame]).gameObject.SetActive(false);
                     
                 });
             }
@@ -139,16 +139,16 @@ public class MoreAppsInstall : Singleton<MoreAppsInstall>
             IndexOfGame--;
             if (IndexOfGame < 0)
             {
-                IndexOfGame = TotalMemberInList;
+                IndexOfGame = LastIndexOfGame;
             }
             CurrentActiveLink = ListOfGame[IndexOfGame];
-            GameObject gg = MaskContainer.transform.Find(ListOfGame[IndexOfGame]).gameObject;
-            gg.GetComponent<RectTransform>().anchoredPosition3D = new Vector2(-1080, 0);
-            gg.SetActive(true); 
-            gg.transform.DOLocalMoveX(0, 0.5f);
+            GameObject incomingPage = MaskContainer.transform.Find(ListOfGame[IndexOfGame]).gameObject;
+            incomingPage.GetComponent<RectTransform>().anchoredPosition3D = new Vector2(-1080, 0);
+            incomingPage.SetActive(true); 
+            incomingPage.transform.DOLocalMoveX(0, 0.5f);
            
            
-            if (IndexOfGame == TotalMemberInList && MaskContainer.transform.Find(ListOfGame[0]).gameObject.activeSelf)
+            if (IndexOfGame == LastIndexOfGame && MaskContainer.transform.Find(ListOfGame[0]).gameObject.activeSelf)
             {
                 MaskContainer.transform.Find(ListOfGame[0]).DOLocalMoveX(1080, 0.5f).OnComplete(()=>
                 {
@@ -205,15 +205,15 @@ public class MoreAppsInstall : Singleton<MoreAppsInstall>
             }
             else if(CurrentActiveLink == "GummyParadise")
             {
-                Application.OpenURL(GPURL);
+                Application.OpenURL(GummyParadiseURL);
             }
             else if (CurrentActiveLink == "BalloonParadise")
             {
-                Application.OpenURL(BPURL);
+                Application.OpenURL(BalloonParadiseURL);
             }
             else if (CurrentActiveLink == "IcecreamParadise")
             {
-                Application.OpenURL(ICPURL);
+                Application.OpenURL(IcecreamParadiseURL);
             }
         }
     }

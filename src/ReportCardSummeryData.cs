@@ -70,11 +70,11 @@ public class ReportCardSummeryData : MonoBehaviour {
 		        // The last tracing Character with this Name, the one the index below settles on. If
 		        // there is none, xmldata is null and the next line throws, so the buttons are never
 		        // enabled again.
-		        xmldata = XDoc.Element("Resources").Descendants("Character").Where(weapon => (string)weapon.Attribute("Name") == Letter && (string)weapon.Attribute("mode") == "tracing").LastOrDefault();
+		        xmldata = XDoc.Element("Resources").Descendants("Character").Where(character => (string)character.Attribute("Name") == Letter && (string)character.Attribute("mode") == "tracing").LastOrDefault();
 		        var LineArray = xmldata.Elements("LineID").ToArray();
 				// Every Character must carry a "mode" attribute, because .Value throws when it is
 				// missing. LoadPrev uses a cast instead, which yields null.
-				modeList = XDoc.Element("Resources").Descendants("Character").Where(weapon => weapon.Attribute("mode").Value == "tracing").ToArray();
+				modeList = XDoc.Element("Resources").Descendants("Character").Where(character => character.Attribute("mode").Value == "tracing").ToArray();
 				NameList = modeList.Attributes("Name").ToArray();
 				int key=0;
 				// If names repeat, the last match sets the index.
@@ -198,7 +198,7 @@ public class ReportCardSummeryData : MonoBehaviour {
 			XDoc = XDocument.Load(Application.persistentDataPath + "/Tracing_Data.xml");
 			string pathFile = Resources.Load("DataFiles/LetterInfo").ToString();
 	        XDocument LetterInfoXml = XDocument.Parse(pathFile);
-			modeList = XDoc.Element("Resources").Descendants("Character").Where(weapon => weapon.Attribute("mode").Value == "tracing").ToArray();
+			modeList = XDoc.Element("Resources").Descendants("Character").Where(character => character.Attribute("mode").Value == "tracing").ToArray();
 			NameList = modeList.Attributes("Name").ToArray();
 			// With two names or fewer left after the current one, the Prev button hides. Example:
 			// 5 names at index 3 hides it.
@@ -302,7 +302,7 @@ public class ReportCardSummeryData : MonoBehaviour {
 			string pathFile = Resources.Load("DataFiles/LetterInfo").ToString();
 	        XDocument LetterInfoXml = XDocument.Parse(pathFile);
 			yield return new WaitForSeconds(0.2f);
-			modeList = XDoc.Element("Resources").Descendants("Character").Where(weapon => (string)weapon.Attribute("mode") == "tracing").ToArray();
+			modeList = XDoc.Element("Resources").Descendants("Character").Where(character => (string)character.Attribute("mode") == "tracing").ToArray();
 			NameList = modeList.Attributes("Name").ToArray();
 			// At index 1 or below, the step lands on 0 or stays there, so Next hides.
 			if(currentListindex <= 1){
@@ -421,8 +421,8 @@ public class ReportCardSummeryData : MonoBehaviour {
     void ReportCardInstantiate()
     {
         StartCoroutine(gamePlaySound.instance.PlayBtnClip(gamePlaySound.instance.btnClick, 0));
-        GameObject gameObject1 = Stack123.instance.SpawnObjectFromResource("UIPrefeb", "ReportCard", true);
-        gameObject1.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0,0,0);
+        GameObject reportCard = Stack123.instance.SpawnObjectFromResource("UIPrefeb", "ReportCard", true);
+        reportCard.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0,0,0);
         Destroy(this.gameObject);
     }
     /// <summary>

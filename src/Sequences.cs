@@ -23,9 +23,9 @@ public class Sequences : MonoBehaviour
 
         // Duration is read after both Appends, so it spans the whole sequence: 1s for the move
         // plus rotate, plus 1s for the scale, which is 2s.
-        float lastTweenDuration = mySequence.Duration();
+        float sequenceDuration = mySequence.Duration();
 		// Starts at time 0 and lasts that full 2s, so the X move runs alongside every other tween.
-		mySequence.Insert(0, target.DOMoveX(4, lastTweenDuration).SetRelative()); // Inserted at the same time as the first Append tween
+		mySequence.Insert(0, target.DOMoveX(4, sequenceDuration).SetRelative()); // Inserted at the same time as the first Append tween
 
         // Make the whole sequence repeat 4 times, which will also repeat every single tween in it
         mySequence.SetLoops(4, LoopType.Yoyo);

@@ -5,7 +5,7 @@ using System.Collections;
 public class SocialManager : MonoBehaviour {
 	
 	bool IsAppInstalled;
-	string selectedSahringOption = string.Empty;
+	string selectedSharingOption = string.Empty;
 	string FBShareText = string.Empty;
 	string WhatsappShareText = string.Empty;
 	string TwitterShareText = string.Empty;
@@ -32,9 +32,9 @@ public class SocialManager : MonoBehaviour {
 
     public bool CheckForAppInstalled(string bundleID)
     {
-		AndroidJavaClass up = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
-		AndroidJavaObject packageManager = ca.Call<AndroidJavaObject> ("getPackageManager");
+		AndroidJavaClass unityPlayer = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
+		AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+		AndroidJavaObject packageManager = currentActivity.Call<AndroidJavaObject> ("getPackageManager");
 		AndroidJavaObject launchIntent = null;
 		try{
 			// This returns null when the package is absent or has no launcher activity. A thrown
@@ -76,9 +76,9 @@ public class SocialManager : MonoBehaviour {
 		if (isInternetAvailable ()) {
 			IsAppInstalled = CheckForAppInstalled ("com.facebook.katana");
 			if (IsAppInstalled) {
-				selectedSahringOption = "Facebook";
+				selectedSharingOption = "Facebook";
 			} else {
-				selectedSahringOption = "General";
+				selectedSharingOption = "General";
 			}
 			// A coroutine started by name must match the method name exactly. A rename fails only
 			// at run time.
@@ -99,10 +99,10 @@ public class SocialManager : MonoBehaviour {
 		// WhatsApp is checked before connectivity, so an installed app is used even offline. With
 		// no app and no network, the tap does nothing.
 		if (IsAppInstalled) {
-			selectedSahringOption = "Whatsapp";
+			selectedSharingOption = "Whatsapp";
 			StartCoroutine ("ShareData", "com.whatsapp");
 		} else if (isInternetAvailable ()) {
-			selectedSahringOption = "General";
+			selectedSharingOption = "General";
 			StartCoroutine ("ShareData", "null");
 		}
 	}
@@ -119,9 +119,9 @@ public class SocialManager : MonoBehaviour {
 		if (isInternetAvailable ()) {
 			IsAppInstalled = CheckForAppInstalled ("com.twitter.android");
 			if (IsAppInstalled) {
-				selectedSahringOption = "Twitter";
+				selectedSharingOption = "Twitter";
 			} else {
-				selectedSahringOption = "General";
+				selectedSharingOption = "General";
 			}
 			StartCoroutine ("ShareData", "com.twitter.android");
 		}
@@ -139,9 +139,9 @@ public class SocialManager : MonoBehaviour {
 		if (isInternetAvailable ()) {
 			IsAppInstalled = CheckForAppInstalled ("com.google.android.gm");
 			if (IsAppInstalled) {
-				selectedSahringOption = "Gmail";
+				selectedSharingOption = "Gmail";
 			} else {
-				selectedSahringOption = "General";
+				selectedSharingOption = "General";
 			}
 			StartCoroutine ("ShareData", "com.google.android.gm");
 		}
@@ -156,14 +156,14 @@ public class SocialManager : MonoBehaviour {
 	IEnumerator GeneralShareUpdate(){
 		yield return new WaitForSeconds (.2f);
 		if (isInternetAvailable ()) {
-			selectedSahringOption = "General";
+			selectedSharingOption = "General";
 			IsAppInstalled = false;
 			StartCoroutine ("ShareData", "null");
 			}
 	}
 
 	/// <summary>
-	/// Reads selectedSahringOption and IsAppInstalled only after the frame ends, so callers must
+	/// Reads selectedSharingOption and IsAppInstalled only after the frame ends, so callers must
 	/// set both before starting it. Another share tap in that frame overwrites them.
 	/// </summary>
 	IEnumerator ShareData(string PackageName){
@@ -176,7 +176,7 @@ public class SocialManager : MonoBehaviour {
 			intentObject.Call<AndroidJavaObject> ("setAction", intentClass.GetStatic<string> ("ACTION_SEND"));
 			//put text and subject extra
 			intentObject.Call<AndroidJavaObject> ("setType", "text/plain");
-			switch (selectedSahringOption) {
+			switch (selectedSharingOption) {
 			case "Facebook":
 				intentObject.Call<AndroidJavaObject> ("putExtra", intentClass.GetStatic<string> ("EXTRA_TEXT"), FBShareText + gameLink);
 				break;
@@ -205,9 +205,9 @@ public class SocialManager : MonoBehaviour {
 				intentObject.Call<AndroidJavaObject> ("setPackage", PackageName);
 			}
 			//call startActivity
-			AndroidJavaClass up = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
-			AndroidJavaObject ca = up.GetStatic<AndroidJavaObject> ("currentActivity");
-			ca.Call ("startActivity", intentObject);
+			AndroidJavaClass unityPlayer = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
+			AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject> ("currentActivity");
+			currentActivity.Call ("startActivity", intentObject);
 		}
 	}
 }

@@ -77,13 +77,13 @@ public class TeachMode : MonoBehaviour
                 // Skips the empty piece left by the trailing separator.
                 if (dt != string.Empty)
                 {
-                    GameObject temp = Stack123.instance.SpawnObjectFromResource("UIPrefeb", "SelectedLetter");
+                    GameObject selectedLetter = Stack123.instance.SpawnObjectFromResource("UIPrefeb", "SelectedLetter");
                     // The parent button is found by name as "btn" plus the number, so each stored
                     // value must match a button under LetterContainer.
-                    temp.transform.SetParent(transform.Find("MainContent/BackGround/LetterContainer/btn" + dt));
-                    temp.transform.localPosition = Vector3.zero;
-                    temp.GetComponent<RectTransform>().localScale = new Vector3(0.8f, 0.8f, 0.8f);
-                    temp.transform.Find("txtLetter").GetComponent<Text>().text = dt.ToLower();
+                    selectedLetter.transform.SetParent(transform.Find("MainContent/BackGround/LetterContainer/btn" + dt));
+                    selectedLetter.transform.localPosition = Vector3.zero;
+                    selectedLetter.GetComponent<RectTransform>().localScale = new Vector3(0.8f, 0.8f, 0.8f);
+                    selectedLetter.transform.Find("txtLetter").GetComponent<Text>().text = dt.ToLower();
                     // int.Parse throws on any piece that is not a whole number, so only numbers
                     // written by the save code belong in "SelectedNumber".
                     NumberSelection.Add(int.Parse(dt));
@@ -218,8 +218,8 @@ public class TeachMode : MonoBehaviour
     /// </summary>
     private void animOutCall()
     {
-        GameObject _num = Stack123.instance.SpawnObjectFromResource("UIPrefeb", "Setting_Screen", true);
-        animationPopup._instance.popUpInAnimation(_num.transform.Find("MainContent").gameObject, 0f);
+        GameObject settingScreen = Stack123.instance.SpawnObjectFromResource("UIPrefeb", "Setting_Screen", true);
+        animationPopup._instance.popUpInAnimation(settingScreen.transform.Find("MainContent").gameObject, 0f);
     }
     /// <summary>
     /// Tapping a number button toggles it: an existing SelectedLetter marker means the number was
@@ -254,11 +254,11 @@ public class TeachMode : MonoBehaviour
         }
         else
         {
-            GameObject temp = Stack123.instance.SpawnObjectFromResource("UIPrefeb", "SelectedLetter");
-            temp.transform.SetParent(transform.Find("MainContent/BackGround/LetterContainer/btn" + LetterName));
-            temp.transform.localPosition = Vector3.zero;
-            temp.GetComponent<RectTransform>().localScale = new Vector3(0.8f, 0.8f, 0.8f);
-            temp.transform.Find("txtLetter").GetComponent<Text>().text = LetterName.ToLower();
+            GameObject selectedLetter = Stack123.instance.SpawnObjectFromResource("UIPrefeb", "SelectedLetter");
+            selectedLetter.transform.SetParent(transform.Find("MainContent/BackGround/LetterContainer/btn" + LetterName));
+            selectedLetter.transform.localPosition = Vector3.zero;
+            selectedLetter.GetComponent<RectTransform>().localScale = new Vector3(0.8f, 0.8f, 0.8f);
+            selectedLetter.transform.Find("txtLetter").GetComponent<Text>().text = LetterName.ToLower();
             // Guards against adding the same number twice if a marker and the list ever disagree.
             if (NumberSelection.Contains(int.Parse(LetterName)) == false)
             {

@@ -43,8 +43,8 @@ public class VisibleMode : MonoBehaviour {
 	}
 	void animOutCall()
 	{
-		GameObject tracingMode = Stack123.instance.SpawnObjectFromResource("UIPrefeb", "Setting_Screen", true);
-		animationPopup._instance.popUpInAnimation(tracingMode.transform.Find("MainContent").gameObject,0.0f);
+		GameObject settingScreen = Stack123.instance.SpawnObjectFromResource("UIPrefeb", "Setting_Screen", true);
+		animationPopup._instance.popUpInAnimation(settingScreen.transform.Find("MainContent").gameObject,0.0f);
 	}
 
 	void Update()

@@ -40,11 +40,11 @@ public class WhyItsFree : MonoBehaviour {
 		// ConstantData.IsScreenName picks the screen to return to; any other value reopens
 		// nothing.
 		if (ConstantData.IsScreenName == "SettingMenu") {
-			GameObject tracingMode = Stack123.instance.SpawnObjectFromResource("UIPrefeb", "Setting_Screen", true);
-			animationPopup._instance.popUpInAnimation(tracingMode.transform.Find("MainContent").gameObject,0.0f);
+			GameObject settingScreen = Stack123.instance.SpawnObjectFromResource("UIPrefeb", "Setting_Screen", true);
+			animationPopup._instance.popUpInAnimation(settingScreen.transform.Find("MainContent").gameObject,0.0f);
 		} else if(ConstantData.IsScreenName == "MoreApps") {
-			GameObject tracingMode = Stack123.instance.SpawnObjectFromResource("UIPrefeb/Mode", "MoreApps", true);
-			animationPopup._instance.popUpInAnimation(tracingMode.transform.Find("MainContent").gameObject,0.0f);
+			GameObject moreApps = Stack123.instance.SpawnObjectFromResource("UIPrefeb/Mode", "MoreApps", true);
+			animationPopup._instance.popUpInAnimation(moreApps.transform.Find("MainContent").gameObject,0.0f);
 		}
 	}
 

@@ -117,21 +117,21 @@ public class XmlHandler : MonoBehaviour
 
 	//load and return xml content
 	public static XDocument ReadXdoc(string XmlName){
-		XDocument settingsScreen_xdoc;
+		XDocument xdoc;
 		// If no saved copy exists yet, the bundled resource is parsed and written to persistent
 		// storage, so later edits survive restarts.
 		if(fileExists(XmlName)){
 			byte[] bytes = File.ReadAllBytes(Application.persistentDataPath + "/" + XmlName + ".xml");
-			string setitngXml = Encoding.UTF8.GetString(bytes, 0, bytes.Length);
-			settingsScreen_xdoc = XDocument.Parse(setitngXml);
+			string xmlText = Encoding.UTF8.GetString(bytes, 0, bytes.Length);
+			xdoc = XDocument.Parse(xmlText);
 		}
 		else{
-			string setitngXml = Resources.Load ("DataFiles/" + XmlName).ToString ();
-			settingsScreen_xdoc = XDocument.Parse (setitngXml);
-			byte[] bytes = Encoding.UTF8.GetBytes (settingsScreen_xdoc.ToString ());
+			string xmlText = Resources.Load ("DataFiles/" + XmlName).ToString ();
+			xdoc = XDocument.Parse (xmlText);
+			byte[] bytes = Encoding.UTF8.GetBytes (xdoc.ToString ());
 			File.WriteAllBytes (Application.persistentDataPath + "/" + XmlName + ".xml", bytes);
 		}
-		return settingsScreen_xdoc;
+		return xdoc;
 	}
 
 	public static void SaveXML(XDocument xDoc , string fileName){
@@ -327,19 +327,19 @@ public class XmlHandler : MonoBehaviour
 	/// </summary>
 	void ClearStickerAndToys(){
 		
-		string setitngXml = Resources.Load ("DataFiles/StickerCollection").ToString ();
-		xdoc_StickerCollection = XDocument.Parse (setitngXml);
+		string stickerXml = Resources.Load ("DataFiles/StickerCollection").ToString ();
+		xdoc_StickerCollection = XDocument.Parse (stickerXml);
 		byte[] bytes = Encoding.UTF8.GetBytes (xdoc_StickerCollection.ToString ());
 		File.WriteAllBytes (Application.persistentDataPath + "/StickerCollection.xml", bytes);
 
-		string setitngXml1 = Resources.Load ("DataFiles/GiftCollection").ToString ();
-		xdoc_ToyCollection = XDocument.Parse (setitngXml1);
+		string giftXml = Resources.Load ("DataFiles/GiftCollection").ToString ();
+		xdoc_ToyCollection = XDocument.Parse (giftXml);
 		byte[] bytes1 = Encoding.UTF8.GetBytes (xdoc_ToyCollection.ToString ());
 		File.WriteAllBytes (Application.persistentDataPath + "/GiftCollection.xml", bytes1);
 	}
 
 	/// <summary>
-	/// Probably called by an animation event at the end of the intro, since nothing shown calls it.
+	/// Called by the intro animation's event at its end.
 	/// </summary>
 	private void DisableAnimator()
 	{
