@@ -3,7 +3,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Jobs 5, 6 and 19: fill the blank, its rewards, the gift box and the lion.
+// Fill the blank, its rewards, the gift box and the lion.
 public class FillTheBlankTests
 {
     const string Game = "Canvas/FillTheBlankMode";

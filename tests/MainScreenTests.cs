@@ -3,8 +3,8 @@ using System.Globalization;
 using System.Linq;
 using Xunit;
 
-// Jobs 3, 4, 7, 16, 17, 18, 21 and 22: the main screen, its back key, sound and language settings,
-// resets, screen shape and small behaviours.
+// The main screen, its back key, sound and language settings, resets, screen shape and small
+// behaviours.
 public class MainScreenTests
 {
     const string Boards = "Canvas/MainScreenParent/MainScreen/";

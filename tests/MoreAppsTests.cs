@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// Jobs 14 and 15: more apps, its game previews, "why it's free", and sharing.
+// More apps, its game previews, "why it's free", and sharing.
 public class MoreAppsTests
 {
     const string Hold = "call Canvas/MainScreenParent/MainScreen MainScreen.OnMoreAppBtnPointerDown";

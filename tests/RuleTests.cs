@@ -1,8 +1,8 @@
 using UnityEngine;
 using Xunit;
 
-// Job 20 and the rules that the jobs rest on in the project classes that were missing: the input
-// gate, the string tables and the effect pool.
+// The store links, and the rules that the screens rest on: the input gate, the string tables and
+// the effect pool.
 public class RuleTests
 {
     [Theory]

@@ -2,7 +2,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Jobs 8 to 13: the parental gate, visible modes, tracing options, teach mode, report card and summary.
+// The parental gate, visible modes, tracing options, teach mode, report card and summary.
 public class SettingsTests
 {
     static readonly string[] English = { "Zero", "One", "Two", "Three", "Four", "Five", "Six", "Seven", "Eight", "Nine" };

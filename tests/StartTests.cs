@@ -1,6 +1,6 @@
 using Xunit;
 
-// Jobs 1 and 2: the start of the game and the mode boards.
+// The start of the game and the mode boards.
 public class StartTests
 {
     const string Boards = "Canvas/MainScreenParent/MainScreen/";
