@@ -345,8 +345,6 @@ public class XmlHandler : MonoBehaviour
 	{
 		gameObject.GetComponent<Animator> ().enabled = false;
 		gameInputController.instance.canInput = true;
-		gameObject.GetComponent<Animator> ().enabled = false;
-		gameInputController.instance.canInput = true;
 		var gladAnim = transform.Find ("Logo_animation").gameObject;
 		gladAnim.SetActive (true);
 
