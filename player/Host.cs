@@ -173,7 +173,7 @@ namespace Player
             string spec = onObject ? words[1] : words[0];
             int dot = spec.LastIndexOf('.');
             var type = FindType(spec.Substring(0, dot));
-            object target = !onObject ? null : type == typeof(GameObject) ? Find(words[0]) : (object)Find(words[0]).GetComponent(type);
+            object target = !onObject ? null : type == typeof(GameObject) ? Find(words[0]) : Find(words[0]).GetComponent(type);
             if (onObject && target == null) throw new ArgumentException(words[0] + " has no " + type.Name);
             return (target, type, spec.Substring(dot + 1), words.Skip(onObject ? 2 : 1).ToArray());
         }
@@ -194,7 +194,7 @@ namespace Player
             if (word.StartsWith("@"))
             {
                 var go = Find(word.Substring(1));
-                return type == typeof(GameObject) ? go : (object)go.GetComponent(type);
+                return type == typeof(GameObject) ? go : go.GetComponent(type);
             }
             if (type == typeof(string)) return word;
             if (type == typeof(bool)) return bool.Parse(word);

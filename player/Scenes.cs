@@ -115,7 +115,7 @@ namespace Player
             var language = Button("Language-Button", mainBack, null, null, null, typeof(ChangeLocale));
             language.GetComponent<Button>().onClick.AddPersistentListener(language.GetComponent<ChangeLocale>(), "OnLocaleChangeButtonPressed");
             Label("Text", language, "EN");
-            var bee = Make("Bee", mainBack, typeof(SkeletonAnimation), typeof(BeeSpineAnimation));
+            Make("Bee", mainBack, typeof(SkeletonAnimation), typeof(BeeSpineAnimation));
 
             mainScreen.showcaseBtn = showcase;
             mainScreen.SettingButton = setting;

@@ -117,7 +117,7 @@ public class iTween
             case Kind.Scale: target.transform.localScale = v; break;
             case Kind.Audio: if (source) source.volume = v.x; break;
         }
-        Callback("onupdate", kind == Kind.Value ? (object)v.x : null);
+        Callback("onupdate", kind == Kind.Value ? v.x : null);
         if (p < 1) return false;
         Callback("oncomplete", null);
         return true;
